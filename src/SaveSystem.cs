@@ -11,6 +11,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/mapData"+ newGame + "/" + _mapPath + "." + saveName;
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -44,6 +45,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/seedData"+ newGame + "/" + _mapPath + "." + saveName;
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -77,6 +79,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/CameraPosData"+ newGame +  "/" + _mapPath;
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -110,6 +113,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/Player" + newGame + "/" + "data";
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -143,6 +147,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/GameSelection" + newGame + "/data";
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -176,6 +181,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/Sun" + newGame + "/" + "sundata";
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -209,6 +215,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/Inventory" + newGame + "/" + "hudData";
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
@@ -242,6 +249,7 @@ public static class SaveSystem
         BinaryFormatter formatter = new BinaryFormatter();
 
         string path = Application.persistentDataPath + "/PlayerLook"+ newGame + "/" + "playerLookData." + saveName;
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         FileStream stream = new FileStream(path, FileMode.Create);
 
