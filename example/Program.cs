@@ -63,6 +63,7 @@ public static class Host
                 Input.keys.Remove(Enum.Parse<KeyCode>(w[1]));
                 break;
             case "stick":
+                if (Scenes.joystick == null) return "no joystick: start with --mobile\n";
                 PointerEventData data = new PointerEventData { position = w.Length > 3 ? new Vector2(float.Parse(w[2]), float.Parse(w[3])) : Vector2.zero };
                 if (w[1] == "press") Scenes.joystick.OnPointerDown(data);
                 else if (w[1] == "drag") Scenes.joystick.OnDrag(data);
