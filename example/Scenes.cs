@@ -55,7 +55,6 @@ public static class Scenes
         pe._part = player.AddComponent<SpriteRenderer>();
         pe._saveName = "body";
         pe._colors = new[] { Color.white, new Color(1, 0, 0), new Color(0, 1, 0), new Color(0, 0, 1) };
-        Button("colour", player, arg => pe.SetColor(int.Parse(arg)));
 
         sun = Make("Sun");
         light = Make("Global Light").AddComponent<Light2D>();
@@ -130,6 +129,7 @@ public static class Scenes
             Button("slot" + k, saveMenu, arg => ss.openSettings(slot));
         }
         Button("open", playMenuButtons, arg => ss.openSetting());
+        Button("colour", playMenuButtons, arg => player.GetComponent<PlayerEditor>().SetColor(int.Parse(arg)));
         Button("create", createButton, arg => ss.openSettings());
         Button("rename", settingsButtons, arg => ss.openSettings());
         Button("play", settingsButtons, arg => l.Play());
