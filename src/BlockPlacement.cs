@@ -378,19 +378,19 @@ public class BlockPlacement : MonoBehaviour
                         }
                     }
                 }
-            }
-            else if (i._currentItem == "22")
-            {
-                if (!pa._tree)
+                else if (i._currentItem == "22")
                 {
-                    pa.AxeAnim();
+                    if (!pa._tree)
+                    {
+                        pa.AxeAnim();
+                    }
                 }
-            }
-            else if (i._currentItem == "23")
-            {
-                if (!pa._sword)
+                else if (i._currentItem == "23")
                 {
-                    pa.SwordAnim();
+                    if (!pa._sword)
+                    {
+                        pa.SwordAnim();
+                    }
                 }
             }
         }

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -26,8 +28,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/mapData"+ newGame + "/" + _mapPath + "." + saveName;
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             MapData data = formatter.Deserialize(stream) as MapData;
             stream.Close();
@@ -60,8 +62,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/seedData"+ newGame + "/" + _mapPath + "." + saveName;
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             MapData data = formatter.Deserialize(stream) as MapData;
             stream.Close();
@@ -94,8 +96,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/CameraPosData" + newGame + "/" + _mapPath;
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             MapData data = formatter.Deserialize(stream) as MapData;
             stream.Close();
@@ -128,8 +130,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/Player" + newGame + "/" + "data";
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             PlayerData data = formatter.Deserialize(stream) as PlayerData;
             stream.Close();
@@ -162,8 +164,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/GameSelection" + newGame + "/data";
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             GameSelectionData data = formatter.Deserialize(stream) as GameSelectionData;
             stream.Close();
@@ -196,8 +198,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/Sun" +  newGame +  "/" + "sundata";
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             SunData data = formatter.Deserialize(stream) as SunData;
             stream.Close();
@@ -230,8 +232,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/Inventory" +  newGame +  "/" + "hudData";
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             InventoryData data = formatter.Deserialize(stream) as InventoryData;
             stream.Close();
@@ -264,8 +266,8 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/PlayerLook"+ newGame + "/" + "playerLookData." + saveName;
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveBinder() };
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             PlayerLookData data = formatter.Deserialize(stream) as PlayerLookData;
             stream.Close();
@@ -275,6 +277,22 @@ public static class SaveSystem
         {
             Debug.Log("Save file not found" + path);
             return null;
+        }
+    }
+
+    // Save files may hold only the game's own data classes.
+    class SaveBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type type in new[] { typeof(MapData), typeof(PlayerData), typeof(GameSelectionData), typeof(SunData), typeof(InventoryData), typeof(PlayerLookData) })
+            {
+                if (type.FullName == typeName)
+                {
+                    return type;
+                }
+            }
+            throw new SerializationException("Not a save data type: " + typeName);
         }
     }
 }

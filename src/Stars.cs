@@ -30,7 +30,7 @@ public class Stars : MonoBehaviour
             for (int j = 0; j <= _height; j++)
             {
                 float chance = Random.Range(0, 20);
-                if (chance > 1)
+                if (chance > 1 && chance != 4)
                 {
                     j++;
                 }
@@ -49,7 +49,7 @@ public class Stars : MonoBehaviour
             for (int j = 0; j <= _height; j++)
             {
                 float chance = Random.Range(0, 20);
-                if (chance > 1)
+                if (chance > 1 && chance != 4)
                 {
                     j++;
                 }
@@ -68,7 +68,7 @@ public class Stars : MonoBehaviour
             for (int j = 0; j <= _height; j++)
             {
                 float chance = Random.Range(0, 20);
-                if (chance > 1)
+                if (chance > 1 && chance != 4)
                 {
                     j++;
                 }

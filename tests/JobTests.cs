@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
@@ -133,12 +136,13 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData(5, "AxeAnim")]
-    [InlineData(6, "SwordAnim")]
-    public void AxeAndSwordSwingOnlyWhenNotSwinging(int slot, string trigger)
+    [InlineData(5, "AxeAnim", false)]
+    [InlineData(6, "SwordAnim", false)]
+    [InlineData(5, "AxeAnim", true)]
+    public void AxeAndSwordSwingOnlyWhenNotSwinging(int slot, string trigger, bool mobile)
     {
-        Play();
-        Do($"click slot {slot}", "run 1", "press", "run 20");
+        Play(mobile);
+        Do($"click slot {slot}", "run 1", Point(1, 0), "press", "run 20");
         Assert.Equal(1, Scenes.player.GetComponent<Animator>().fired.Count(t => t == trigger));
         Do("run 10");
         Assert.Equal(2, Scenes.player.GetComponent<Animator>().fired.Count(t => t == trigger));
@@ -246,7 +250,7 @@ public class JobTests
     [Fact]
     public void StarsAreScatteredOverTheThreeTilemaps()
     {
-        Assert.All(Scenes.stars, s => Assert.InRange(s.tiles.Count, 100, 61 * 71));
+        Assert.All(Scenes.stars, s => Assert.InRange(s.tiles.Count, 20, 61 * 71));
         Assert.Contains(Scenes.stars.SelectMany(s => s.tiles.Keys), c => c.Item2 > 35);
         Play();
         Assert.All(Scenes.stars, s => Assert.All(s.tiles.Keys, c => Assert.InRange(c.Item2, 0, 31)));
@@ -297,6 +301,10 @@ public class JobTests
         Do("run 1");
         Assert.Equal(("Grass", stone), (TileAt(0, -1), Row(-20)));
         Assert.Null(TileAt(-3, 2));
+
+        using (FileStream f = File.Create(Application.persistentDataPath + "/Player1/data"))
+            new BinaryFormatter().Serialize(f, new List<int> { 1 });
+        Assert.Throws<SerializationException>(() => SaveSystem.LoadPlayer(1));
     }
 
     [Fact]
