@@ -81,59 +81,58 @@ public class BlockPlacement : MonoBehaviour
                     point.z = 0;
 
                     // Math.Floor rather than a cast, so x = -0.5 maps to tile -1, not 0.
-                    int block = (int)Math.Floor(point.x);
-                    int block2 = (int)Math.Floor(point.y);
-                    int block3 = 0;
-                    Vector3Int blockTilePos = new Vector3Int(block, block2, block3);
+                    int tileX = (int)Math.Floor(point.x);
+                    int tileY = (int)Math.Floor(point.y);
+                    Vector3Int blockTilePos = new Vector3Int(tileX, tileY, 0);
                     
-                    // Steps block4 down to a multiple of g._size, the chunk origin; setting the
+                    // Steps originX down to a multiple of g._size, the chunk origin; setting the
                     // counter to g._size acts as a break. With size 16, 37 becomes 32, and -3
                     // becomes -16 because C# % keeps the sign. The counter i shadows the Inventory
                     // field i only inside the loop.
-                    int block4 = block;
+                    int originX = tileX;
                     for (int i = 0; i < g._size; i++)
                     {
-                        if (block4 % g._size == 0)
+                        if (originX % g._size == 0)
                         {
                             i = g._size;
                         }
                         else
                         {
-                            block4 -= 1;
+                            originX -= 1;
                         }
                     }
 
                     // Same snapping for y.
-                    int block5 = block2;
+                    int originY = tileY;
                     for (int i = 0; i < g._size; i++)
                     {
-                        if (block5 % g._size == 0)
+                        if (originY % g._size == 0)
                         {
                             i = g._size;
                         }
                         else
                         {
-                            block5 -= 1;
+                            originY -= 1;
                         }
                     }
                 
                     // Every chunk under ChunkRoot is scanned and matched on its _position origin.
-                    foreach (Transform transform in _chunkRoot.transform)
+                    foreach (Transform child in _chunkRoot.transform)
                     {
-                        Chunk chunk = transform.GetComponent<Chunk>();
+                        Chunk chunk = child.GetComponent<Chunk>();
 
-                        int blockPosX = chunk._position.x;
-                        int blockPosY = chunk._position.y;
+                        int chunkX = chunk._position.x;
+                        int chunkY = chunk._position.y;
                         
                         // GetChunkTile takes coordinates relative to the chunk origin, 37 - 32 = 5
                         // in the example above; only a result of -1 allows placing.
-                        if (blockPosX == block4 && blockPosY == block5 && chunk.GetChunkTile(new Vector3Int(blockTilePos.x - blockPosX, blockTilePos.y - blockPosY, 0)) == -1)
+                        if (chunkX == originX && chunkY == originY && chunk.GetChunkTile(new Vector3Int(blockTilePos.x - chunkX, blockTilePos.y - chunkY, 0)) == -1)
                         {
                             // Subtracting '0' turns the second character into its digit, so item
                             // "13" selects ti._tile[3]; only one digit is read.
-                            int sit = i._currentItem[1] - '0';
+                            int tileIndex = i._currentItem[1] - '0';
 
-                            chunk.SetChunkTile(blockTilePos, ti._tile[sit]);
+                            chunk.SetChunkTile(blockTilePos, ti._tile[tileIndex]);
                             
                             // The stack shrinks per placed tile, so the count check above stops
                             // placing once it reaches 0.
@@ -149,51 +148,50 @@ public class BlockPlacement : MonoBehaviour
                     {
                         point.z = 0;
 
-                        int block = (int)Math.Floor(point.x);
-                        int block2 = (int)Math.Floor(point.y);
-                        int block3 = 0;
-                        Vector3Int blockTilePos = new Vector3Int(block, block2, block3);
+                        int tileX = (int)Math.Floor(point.x);
+                        int tileY = (int)Math.Floor(point.y);
+                        Vector3Int blockTilePos = new Vector3Int(tileX, tileY, 0);
                         
-                        int block4 = block;
+                        int originX = tileX;
                         for (int i = 0; i < g._size; i++)
                         {
-                            if (block4 % g._size == 0)
+                            if (originX % g._size == 0)
                             {
                                 i = g._size;
                             }
                             else
                             {
-                                block4 -= 1;
+                                originX -= 1;
                             }
                         }
 
-                        int block5 = block2;
+                        int originY = tileY;
                         for (int i = 0; i < g._size; i++)
                         {
-                            if (block5 % g._size == 0)
+                            if (originY % g._size == 0)
                             {
                                 i = g._size;
                             }
                             else
                             {
-                                block5 -= 1;
+                                originY -= 1;
                             }
                         }
 
-                        foreach (Transform transform in _chunkRoot.transform)
+                        foreach (Transform child in _chunkRoot.transform)
                         {
-                            Chunk chunk = transform.GetComponent<Chunk>();
+                            Chunk chunk = child.GetComponent<Chunk>();
                             
-                            int blockPosX = chunk._position.x;
-                            int blockPosY = chunk._position.y;
+                            int chunkX = chunk._position.x;
+                            int chunkY = chunk._position.y;
 
-                            if (blockPosX == block4 && blockPosY == block5)
+                            if (chunkX == originX && chunkY == originY)
                             {
                                 // Tests the cell against each tile index; only the j equal to the
                                 // stored value passes, so a cell holding -1 never matches.
                                 for (int j = 0; j < ti._tile.Length; j++)
                                 {
-                                    if (chunk.GetChunkTile(new Vector3Int(blockTilePos.x - blockPosX, blockTilePos.y - blockPosY, 0)) == j && !pa._block)
+                                    if (chunk.GetChunkTile(new Vector3Int(blockTilePos.x - chunkX, blockTilePos.y - chunkY, 0)) == j && !pa._block)
                                     {
                                         // Each qualifying frame adds 1 and calls PickAxeAnim; the
                                         // third pushes _timer past 2 and breaks the tile. Frames
@@ -214,7 +212,7 @@ public class BlockPlacement : MonoBehaviour
                                             // ir._blocks needs an entry for every index in
                                             // ti._tile; the drop spawns at the cursor under
                                             // ItemsRoot.
-                                            Instantiate(ir._blocks[j], point, base.transform.rotation, _itemsRoot.transform);
+                                            Instantiate(ir._blocks[j], point, transform.rotation, _itemsRoot.transform);
                                         }
                                     }
                                 }
@@ -253,52 +251,51 @@ public class BlockPlacement : MonoBehaviour
             {
                 point.z = 0;
 
-                int block = (int)Math.Floor(point.x);
-                int block2 = (int)Math.Floor(point.y);
-                int block3 = 0;
-                Vector3Int blockTilePos = new Vector3Int(block, block2, block3);
+                int tileX = (int)Math.Floor(point.x);
+                int tileY = (int)Math.Floor(point.y);
+                Vector3Int blockTilePos = new Vector3Int(tileX, tileY, 0);
                 
                 // Same chunk-origin snapping as the mouse path.
-                int block4 = block;
+                int originX = tileX;
                 for (int i = 0; i < g._size; i++)
                 {
-                    if (block4 % g._size == 0)
+                    if (originX % g._size == 0)
                     {
                         i = g._size;
                     }
                     else
                     {
-                        block4 -= 1;
+                        originX -= 1;
                     }
                 }
 
-                int block5 = block2;
+                int originY = tileY;
                 for (int i = 0; i < g._size; i++)
                 {
-                    if (block5 % g._size == 0)
+                    if (originY % g._size == 0)
                     {
                         i = g._size;
                     }
                     else
                     {
-                        block5 -= 1;
+                        originY -= 1;
                     }
                 }
             
-                foreach (Transform transform in _chunkRoot.transform)
+                foreach (Transform child in _chunkRoot.transform)
                 {
-                    Chunk chunk = transform.GetComponent<Chunk>();
+                    Chunk chunk = child.GetComponent<Chunk>();
 
-                    int blockPosX = chunk._position.x;
-                    int blockPosY = chunk._position.y;
+                    int chunkX = chunk._position.x;
+                    int chunkY = chunk._position.y;
                     
-                    if (blockPosX == block4 && blockPosY == block5 && chunk.GetChunkTile(new Vector3Int(blockTilePos.x - blockPosX, blockTilePos.y - blockPosY, 0)) == -1)
+                    if (chunkX == originX && chunkY == originY && chunk.GetChunkTile(new Vector3Int(blockTilePos.x - chunkX, blockTilePos.y - chunkY, 0)) == -1)
                     {
                         // Same digit as the mouse path, via Convert.ToInt32 on a one-character
                         // string; a non-digit throws FormatException.
-                        int sit = Convert.ToInt32(new string(i._currentItem[1], 1));
+                        int tileIndex = Convert.ToInt32(new string(i._currentItem[1], 1));
 
-                        chunk.SetChunkTile(blockTilePos, ti._tile[sit]);
+                        chunk.SetChunkTile(blockTilePos, ti._tile[tileIndex]);
                         
                         i._itemNumber[i._currentPosition] -= 1;
                         i.UpdateSlots();
@@ -313,50 +310,49 @@ public class BlockPlacement : MonoBehaviour
                 {
                     point.z = 0;
 
-                    int block = (int)Math.Floor(point.x);
-                    int block2 = (int)Math.Floor(point.y);
-                    int block3 = 0;
-                    Vector3Int blockTilePos = new Vector3Int(block, block2, block3);
+                    int tileX = (int)Math.Floor(point.x);
+                    int tileY = (int)Math.Floor(point.y);
+                    Vector3Int blockTilePos = new Vector3Int(tileX, tileY, 0);
                         
-                    int block4 = block;
+                    int originX = tileX;
                     for (int i = 0; i < g._size; i++)
                     {
-                        if (block4 % g._size == 0)
+                        if (originX % g._size == 0)
                         {
                             i = g._size;
                         }
                         else
                         {
-                            block4 -= 1;
+                            originX -= 1;
                         }
                     }
 
-                    int block5 = block2;
+                    int originY = tileY;
                     for (int i = 0; i < g._size; i++)
                     {
-                        if (block5 % g._size == 0)
+                        if (originY % g._size == 0)
                         {
                             i = g._size;
                         }
                         else
                         {
-                            block5 -= 1;
+                            originY -= 1;
                         }
                     }
 
-                    foreach (Transform transform in _chunkRoot.transform)
+                    foreach (Transform child in _chunkRoot.transform)
                     {
-                        Chunk chunk = transform.GetComponent<Chunk>();
+                        Chunk chunk = child.GetComponent<Chunk>();
                             
-                        int blockPosX = chunk._position.x;
-                        int blockPosY = chunk._position.y;
+                        int chunkX = chunk._position.x;
+                        int chunkY = chunk._position.y;
 
-                        if (blockPosX == block4 && blockPosY == block5)
+                        if (chunkX == originX && chunkY == originY)
                         {
                             for (int j = 0; j < ti._tile.Length; j++)
                             {
                                 // Same three-count rule as the mouse path, sharing _timer.
-                                if (chunk.GetChunkTile(new Vector3Int(blockTilePos.x - blockPosX, blockTilePos.y - blockPosY, 0)) == j && !pa._block)
+                                if (chunk.GetChunkTile(new Vector3Int(blockTilePos.x - chunkX, blockTilePos.y - chunkY, 0)) == j && !pa._block)
                                 {
                                     _timer += 1;
                                     pa.PickAxeAnim();
@@ -371,7 +367,7 @@ public class BlockPlacement : MonoBehaviour
                                         
                                         // Unlike the mouse path, the drop spawns at the tile's
                                         // integer corner, not the raw touch point.
-                                        Instantiate(ir._blocks[j], blockTilePos, base.transform.rotation, _itemsRoot.transform);
+                                        Instantiate(ir._blocks[j], blockTilePos, transform.rotation, _itemsRoot.transform);
                                     }
                                 }
                             }
