@@ -82,10 +82,9 @@ public class SunLight : MonoBehaviour
 
                 if (_sunPosition.x - _player.transform.position.x <= 0 && _paused == false)
                 {
-                    Light2D _lightLevelNight2 = _light.GetComponent<Light2D>();
-                    if (_lightLevelNight2.intensity > 0.2)
+                    if (_lightLevel.intensity > 0.2)
                     {
-                        _lightLevelNight2.intensity = _lightLevelNight2.intensity - (sm._speed / darkLightIntensity);
+                        _lightLevel.intensity = _lightLevel.intensity - (sm._speed / darkLightIntensity);
                     }
 
                     if (_mainMenu == false && _torchLight < 20)
@@ -105,7 +104,6 @@ public class SunLight : MonoBehaviour
                 }
                 if (_sunPosition.y > sm._height / 2 - sm._height / 10)
                 {
-                    _lightLevel = _light.GetComponent<Light2D>();
                     _lightLevel.intensity = _startLightIntensity;
 
                     if (_mainMenu == false)
@@ -126,22 +124,22 @@ public class SunLight : MonoBehaviour
                     _foreGround1.gameObject.SetActive(true);
                     _foreGround2.gameObject.SetActive(true);
                     _foreGround3.gameObject.SetActive(true);
-                    Light2D _lightLevelNight2 = _light.GetComponent<Light2D>();
-                    if (_lightLevelNight2.intensity < 1.5f)
+                    Light2D _lightLevel = _light.GetComponent<Light2D>();
+                    if (_lightLevel.intensity < 1.5f)
                     {
-                        _lightLevelNight2.intensity = _lightLevelNight2.intensity + (sm._speed * 1.5f / darkLightIntensity);
+                        _lightLevel.intensity = _lightLevel.intensity + (sm._speed * 1.5f / darkLightIntensity);
                     }
                 }
                 else if (_sunPosition.x - _player.transform.position.x >= 0 && _paused == false)
                 {
-                    Light2D _lightLevelNight2 = _light.GetComponent<Light2D>();
-                    _lightLevelNight2.intensity = _lightLevelNight2.intensity - (sm._speed * 1.5f / darkLightIntensity);
-                    if (_lightLevelNight2.intensity < _startLightIntensity)
+                    Light2D _lightLevel = _light.GetComponent<Light2D>();
+                    _lightLevel.intensity = _lightLevel.intensity - (sm._speed * 1.5f / darkLightIntensity);
+                    if (_lightLevel.intensity < _startLightIntensity)
                     {
                         _foreGround1.gameObject.SetActive(false);
                         _foreGround2.gameObject.SetActive(false);
                         _foreGround3.gameObject.SetActive(false);
-                        _lightLevelNight2.intensity = _startLightIntensity;
+                        _lightLevel.intensity = _startLightIntensity;
                     }
                     if (_mainMenu == true && _sunPosition.y > 0)
                     {
@@ -161,6 +159,5 @@ public class SunLight : MonoBehaviour
         {
             l.GetComponent<Light2D>().pointLightOuterRadius = torchLight;
         }
-        return;
     }
 }
