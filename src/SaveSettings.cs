@@ -109,16 +109,16 @@ public class SaveSettings : MonoBehaviour
         _saveButton.SetActive(false);
         _back.gameObject.SetActive(false);
         _settingsMenu = 1;
-        StartCoroutine(ExampleCoroutine1());
+        StartCoroutine(ClearSettingsMenu());
     }
     public void openSettings2()
     {
         _settingsMenu = 1;
         _createButton.SetActive(true);
-        StartCoroutine(ExampleCoroutine1());
+        StartCoroutine(ClearSettingsMenu());
     }
 
-    IEnumerator ExampleCoroutine1()
+    IEnumerator ClearSettingsMenu()
     {
         yield return new WaitForSeconds(.1f);
 
