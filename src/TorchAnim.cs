@@ -23,7 +23,7 @@ public class TorchAnim : MonoBehaviour
         {
             _time = 0;
             clearAll();
-            int k = UnityEngine.Random.Range(0, _nums.Count);
+            int k = Random.Range(0, _nums.Count);
             _anims[_nums[k]].SetActive(true);
             _nums.Remove(_nums[k]);
             if (_low == true)
